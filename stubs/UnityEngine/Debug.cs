@@ -18,6 +18,12 @@ namespace UnityEngine
             Console.WriteLine("Error: " + message);
         }
 
+        public static void LogException(Exception exception)
+        {
+            Console.WriteLine(string.Format("{0}: {1} (in {2}.{3})", exception.GetType().Name, exception.Message,
+                exception.TargetSite.DeclaringType.Name, exception.TargetSite.Name));
+        }
+
         /// <summary>
         /// Unity draws this in its scene view only; there is no scene view here.
         /// </summary>

@@ -11,6 +11,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal List<Component> Components = new List<Component>();
+        internal bool InScene;
 
         public GameObject(string name, params Type[] components)
         {
@@ -103,6 +104,13 @@ namespace UnityEngine
         internal List<Transform> Children = new List<Transform>();
         [field: NonSerialized]
         public Transform parent { get; private set; }
+
+        public int childCount { get { return Children.Count; } }
+
+        public Transform GetChild(int index)
+        {
+            return Children[index];
+        }
 
         public void SetParent(Transform newParent)
         {

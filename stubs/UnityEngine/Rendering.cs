@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine, so these scripts run outside Unity; not Unity's code.
-using System;
 
 namespace UnityEngine
 {
@@ -52,14 +51,30 @@ namespace UnityEngine
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
+        /// <summary>
+        /// The ray from the camera through a screen pixel; the screen's origin is bottom left.
+        /// </summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
-            throw new NotImplementedException();
+            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            Vector3 direction = new Vector3(
+                (position.x / Screen.width * 2.0f - 1.0f) * tan * aspect,
+                (position.y / Screen.height * 2.0f - 1.0f) * tan,
+                1.0f);
+            return new Ray(transform.position, transform.rotation * direction);
         }
 
+        /// <summary>
+        /// The screen pixel of a world position; z is its depth in front of the camera.
+        /// </summary>
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            throw new NotImplementedException();
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector3(
+                (local.x / (local.z * tan * aspect) + 1.0f) * 0.5f * Screen.width,
+                (local.y / (local.z * tan) + 1.0f) * 0.5f * Screen.height,
+                local.z);
         }
     }
 }

@@ -14,6 +14,27 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected List<Delegate> Listeners = new List<Delegate>();
+
+        /// <summary>
+        /// A copy whose listeners on a cloned object call the clone instead.
+        /// </summary>
+        internal UnityEventBase Clone(Dictionary<object, object> clones)
+        {
+            UnityEventBase clone = (UnityEventBase)Activator.CreateInstance(GetType());
+            foreach (Delegate call in Listeners)
+            {
+                object target;
+                if (call.Target != null && clones.TryGetValue(call.Target, out target))
+                {
+                    clone.Listeners.Add(Delegate.CreateDelegate(call.GetType(), target, call.Method));
+                }
+                else
+                {
+                    clone.Listeners.Add(call);
+                }
+            }
+            return clone;
+        }
     }
 
     public class UnityEvent : UnityEventBase

@@ -1,0 +1,59 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+
+/// <summary>
+/// Runs the start as its own process (the scripts keep static singletons), types the actions and
+/// reads what it prints.
+/// </summary>
+internal static class Start
+{
+    /// <summary>
+    /// Everything the start printed for these actions.
+    /// </summary>
+    public static string Run(params string[] actions)
+    {
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            StandardOutputEncoding = Encoding.UTF8,
+        };
+        using (Process process = Process.Start(info))
+        {
+            process.StandardInput.Write(string.Join("\n", actions) + "\n");
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output;
+        }
+    }
+
+    /// <summary>
+    /// What each "show" printed, in order.
+    /// </summary>
+    public static string[] Shows(string output)
+    {
+        return output.Split("screen\n").Skip(1).ToArray();
+    }
+
+    /// <summary>
+    /// The floor rows of a show, bottom row (y = 0) first, so Rows(show)[y][x] is cell (x, y).
+    /// </summary>
+    public static string[] Rows(string show)
+    {
+        return Regex.Matches(show, @"^row +\d+ (\S+)$", RegexOptions.Multiline).Select(match => match.Groups[1].Value).Reverse().ToArray();
+    }
+
+    /// <summary>
+    /// The screen pixel of the first object of that name, as the mouse action takes it.
+    /// </summary>
+    public static string Pixel(string show, string name)
+    {
+        Match match = Regex.Match(show, "^" + Regex.Escape(name) + @" world .* screen \((-?\d+), (-?\d+)\)", RegexOptions.Multiline);
+        return match.Groups[1].Value + " " + match.Groups[2].Value;
+    }
+}
