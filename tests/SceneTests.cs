@@ -49,4 +49,50 @@ public class SceneTests
         Assert.Contains("refused: no button \"agent\" on screen", output);
         Assert.Contains("Error: [Dropdown]登録外コンテンツが指定されました 5", output);
     }
+
+    [Fact]
+    public void LeftDragMovesTheGoalWithTheCursor()
+    {
+        string[] shows = Start.Shows(Start.Run(
+            "click create world", "dropdown 1", "click agent", "frames 1",
+            "mouse 400 300", "press 0", "frames 1", "mouse 500 400", "frames 2", "show", "release 0", "frames 2", "show",
+            "press 0", "frames 1", "mouse 300 200", "frames 2", "release 0", "frames 2", "show"));
+
+        Assert.Matches(@"cursor world \(14\.\d+, 0\.01, 14\.\d+\) screen \(500, 400\)", shows[0]);
+        Assert.Equal(".......G..", Start.Rows(shows[1])[7]);
+        Assert.Equal(".....A....", Start.Rows(shows[1])[5]);
+        Assert.Equal("..G.......", Start.Rows(shows[2])[2]);
+        Assert.Equal("..........", Start.Rows(shows[2])[7]);
+    }
+
+    [Fact]
+    public void ObstacleWallsTheCellsUnderIt()
+    {
+        string[] shows = Start.Shows(Start.Run(
+            "click create world", "dropdown 1", "click obstacle", "frames 2", "show",
+            "mouse 400 300", "press 0", "frames 1", "mouse 600 300", "frames 2", "release 0", "frames 2", "show"));
+
+        Assert.Equal("....WW....", Start.Rows(shows[0])[4]);
+        Assert.Equal("....WW....", Start.Rows(shows[0])[5]);
+        Assert.Equal("........WW", Start.Rows(shows[1])[4]);
+        Assert.Equal("........WW", Start.Rows(shows[1])[5]);
+        Assert.Equal("..........", Start.Rows(shows[1])[3]);
+    }
+
+    [Fact]
+    public void RightClickOnAnAgentShowsItsInfoPanel()
+    {
+        string[] shows = Start.Shows(Start.Run(
+            "click create world", "dropdown 1", "click agent", "frames 1",
+            "mouse 400 300", "press 0", "frames 1", "mouse 500 400", "frames 2", "release 0", "frames 2",
+            "mouse 400 300", "press 1", "frames 2", "show",
+            "press 0", "frames 1", "mouse 300 250", "frames 2", "release 0", "frames 2", "show",
+            "mouse 500 400", "press 1", "frames 2", "show"));
+
+        Assert.Contains("Agent(Clone) world (10.00, 0.50, 10.00) screen (400, 300) label (400, 300)", shows[0]);
+        Assert.Contains("info panel at (400, 300)\n停止中", shows[0]);
+        Assert.Matches(@"Agent\(Clone\) world .* screen \(300, 250\) label \(300, 250\)", shows[1]);
+        Assert.Contains("info panel at (300, 250)", shows[1]);
+        Assert.DoesNotContain("info panel", shows[2]);
+    }
 }
