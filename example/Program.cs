@@ -36,7 +36,7 @@ public static partial class Program
     /// <summary>
     /// frames N, dropdown N, slider NAME VALUE, click NAME, mouse X Y, press B, release B, show.
     /// </summary>
-    private static void Act(string line)
+    internal static void Act(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)

@@ -16,7 +16,7 @@ public static partial class Program
     private static GameObject Canvas;
     private static RectTransform InfoPanel;
 
-    private static GameObject[] BuildScene()
+    internal static GameObject[] BuildScene()
     {
         Screen.width = 800;
         Screen.height = 600;

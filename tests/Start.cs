@@ -56,4 +56,16 @@ internal static class Start
         Match match = Regex.Match(show, "^" + Regex.Escape(name) + @" world .* screen \((-?\d+), (-?\d+)\)", RegexOptions.Multiline);
         return match.Groups[1].Value + " " + match.Groups[2].Value;
     }
+
+    /// <summary>
+    /// The world positions on the first line of a show that starts with the prefix: an object's
+    /// place, or the points of a route.
+    /// </summary>
+    public static float[][] Points(string show, string prefix)
+    {
+        string line = show.Split('\n').First(text => text.StartsWith(prefix));
+        return Regex.Matches(line.Split(" screen ")[0], @"\((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)")
+            .Select(match => new[] { float.Parse(match.Groups[1].Value), float.Parse(match.Groups[2].Value), float.Parse(match.Groups[3].Value) })
+            .ToArray();
+    }
 }
