@@ -1,9 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -28,7 +26,7 @@ public static partial class Program
             catch (Exception e)
             {
                 // A UI event's exception is logged, as Unity's console does, and the program goes on.
-                Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
+                Debug.LogException(e);
             }
         }
     }

@@ -52,11 +52,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
-
         /// <summary>
         /// A Transform type (RectTransform) takes the place of the object's Transform.
         /// </summary>
