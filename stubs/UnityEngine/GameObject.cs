@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// An object of the scene: a name, a layer, an active flag and its components, the first of
-    /// them its Transform.
+    /// An object of the scene: a name, a layer, an active flag and its components, one of them its
+    /// Transform.
     /// </summary>
     public class GameObject : Object
     {
