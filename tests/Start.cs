@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -49,15 +50,6 @@ internal static class Start
     }
 
     /// <summary>
-    /// The screen pixel of the first object of that name, as the mouse action takes it.
-    /// </summary>
-    public static string Pixel(string show, string name)
-    {
-        Match match = Regex.Match(show, "^" + Regex.Escape(name) + @" world .* screen \((-?\d+), (-?\d+)\)", RegexOptions.Multiline);
-        return match.Groups[1].Value + " " + match.Groups[2].Value;
-    }
-
-    /// <summary>
     /// The world positions on the first line of a show that starts with the prefix: an object's
     /// place, or the points of a route.
     /// </summary>
@@ -65,7 +57,12 @@ internal static class Start
     {
         string line = show.Split('\n').First(text => text.StartsWith(prefix));
         return Regex.Matches(line.Split(" screen ")[0], @"\((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)")
-            .Select(match => new[] { float.Parse(match.Groups[1].Value), float.Parse(match.Groups[2].Value), float.Parse(match.Groups[3].Value) })
+            .Select(match => new[] { Parse(match.Groups[1].Value), Parse(match.Groups[2].Value), Parse(match.Groups[3].Value) })
             .ToArray();
+    }
+
+    private static float Parse(string number)
+    {
+        return float.Parse(number, CultureInfo.InvariantCulture);
     }
 }
