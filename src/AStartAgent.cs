@@ -95,6 +95,11 @@ public class AStartAgent : MonoBehaviour
 
     public void StartSearch()
     {
+        // No route until the world is created.
+        if (Route == null)
+        {
+            return;
+        }
         Route.Clear();
         AStartManager manager = AStartManager.Instance;
         int x, y;
@@ -124,7 +129,7 @@ public class AStartAgent : MonoBehaviour
 
     public void ResumeSearch()
     {
-        if (Route.Status == AStarRoute.SearchStatus.Progress)
+        if (SearchStatus == AStarRoute.SearchStatus.Progress)
         {
             IsSearch = true;
         }

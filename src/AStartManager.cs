@@ -109,9 +109,9 @@ public class AStartManager : MonoBehaviour
                 Vector3 pos = new Vector3();
                 pos.y = this.transform.position.y;
                 // Each tile is centred in its cell: cell (x, y) covers x*MeshLength to
-                // (x+1)*MeshLength, measured from world zero.
-                pos.x = MeshLength * x + MeshLength * 0.5f;
-                pos.z = MeshLength * y + MeshLength * 0.5f;
+                // (x+1)*MeshLength, measured from this manager's position.
+                pos.x = this.transform.position.x + MeshLength * x + MeshLength * 0.5f;
+                pos.z = this.transform.position.z + MeshLength * y + MeshLength * 0.5f;
                 var newFloor = GameObject.Instantiate(FloorPrefab, this.transform);
                 newFloor.transform.position = pos;
                 newFloor.transform.localScale = localScale;
@@ -147,6 +147,7 @@ public class AStartManager : MonoBehaviour
         camPos.x = worldWidth;
         camPos.z = worldHeight;
         camPos *= 0.5f;
+        camPos += this.transform.position;
         camPos.y = height * 0.5f;
         TopViewCamera.transform.position = camPos;
     }
@@ -170,10 +171,9 @@ public class AStartManager : MonoBehaviour
     {
         Vector3 basePos = this.transform.position;
         pos -= basePos;
-        // Casting to int truncates toward zero, so positions just below zero (between -1 and 0
-        // cells) map to index 0 and count as inside the grid.
-        x = (int)(pos.x / MeshLength);
-        y = (int)(pos.z / MeshLength);
+        // Rounds down, so positions just below zero map to index -1 and count as outside the grid.
+        x = Mathf.FloorToInt(pos.x / MeshLength);
+        y = Mathf.FloorToInt(pos.z / MeshLength);
 
         if (!WorldInfo.IsContent(x, y))
         {
@@ -188,10 +188,9 @@ public class AStartManager : MonoBehaviour
         {
             return false;
         }
-        // Uses world zero and not this transform's position, which matches CreateWorld but not
-        // WorldPosToLatticePos if the manager is moved.
-        pos.x = x * MeshLength + MeshLength * 0.5f;
-        pos.z = y * MeshLength + MeshLength * 0.5f;
+        // Measured from this transform's position, as CreateWorld and WorldPosToLatticePos are.
+        pos.x = this.transform.position.x + x * MeshLength + MeshLength * 0.5f;
+        pos.z = this.transform.position.z + y * MeshLength + MeshLength * 0.5f;
         pos.y = 0.0f;
 
         return true;

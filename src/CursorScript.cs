@@ -70,7 +70,7 @@ public class CursorScript : MonoBehaviour
             }
         }
         Ray ray = Camera.ScreenPointToRay(Input.mousePosition);
-        Debug.DrawLine(ray.origin, ray.direction * 100.0f, Color.red);
+        Debug.DrawLine(ray.origin, ray.origin + ray.direction * 100.0f, Color.red);
         // Only layers in LayerMask are hit; the dragged object leaves its layer in
         // CallbackMoveScript so the ray reaches the surface below.
         if(Physics.Raycast(ray, out RaycastHit, RayDistance, LayerMask.value))

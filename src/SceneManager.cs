@@ -64,13 +64,13 @@ public class SceneManager : MonoBehaviour
         Debug.Log("Create Obstacle Object");
         var manager = AStartManager.Instance;
         // Grid extent in world units; for example 10 cells of length 2 gives 20, so spawning at
-        // half puts the object at the centre.
+        // half past the manager's position puts the object at the centre.
         var width = manager.LengthX * manager.MeshLength;
         var height = manager.LengthY * manager.MeshLength;
         Vector3 obstaclePos;
-        obstaclePos.x = width * 0.5f;
+        obstaclePos.x = manager.transform.position.x + width * 0.5f;
         obstaclePos.y = this.transform.position.y;
-        obstaclePos.z = height * 0.5f;
+        obstaclePos.z = manager.transform.position.z + height * 0.5f;
         var g = Instantiate(ObstaclePrefab, obstaclePos, this.transform.rotation);
     }
 
@@ -81,9 +81,9 @@ public class SceneManager : MonoBehaviour
         var width = manager.LengthX * manager.MeshLength;
         var height = manager.LengthY * manager.MeshLength;
         Vector3 obstaclePos;
-        obstaclePos.x = width * 0.5f;
+        obstaclePos.x = manager.transform.position.x + width * 0.5f;
         obstaclePos.y = this.transform.position.y;
-        obstaclePos.z = height * 0.5f;
+        obstaclePos.z = manager.transform.position.z + height * 0.5f;
         var tmpAgent = Instantiate(AgentPrefab, obstaclePos, this.transform.rotation);
         var goal = Instantiate(GoalPrefab, obstaclePos, this.transform.rotation);
         var script = tmpAgent.GetComponent<AStartAgent>();

@@ -104,13 +104,13 @@ public class AgentTests
     }
 
     [Fact]
-    public void SearchBeforeAWorldIsLoggedAndTheAgentGetsTheWorldLater()
+    public void SearchBeforeAWorldIsIgnoredAndTheAgentGetsTheWorldLater()
     {
         string output = Start.Run("dropdown 2", "frames 1", "click search", "frames 1",
             "dropdown 1", "click agent", "frames 1", "dropdown 2", "frames 1", "click search", "frames 1", "show",
             "dropdown 0", "frames 1", "click create world", "dropdown 2", "frames 1", "click search", "frames 2");
 
-        Assert.Contains("NullReferenceException", output);
+        Assert.DoesNotContain("NullReferenceException", output);
         Assert.Contains("page agent", Start.Shows(output)[0]);
         // The agent placed before the world got it when the world was created.
         Assert.Contains("探査終了 Completed", output);

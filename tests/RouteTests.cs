@@ -65,6 +65,14 @@ public class RouteTests
     }
 
     [Fact]
+    public void RouteAroundWallsIsTheCheapest()
+    {
+        AStarRoute route = Search(CreateWorld(5, 5, (2, 1), (3, 0)), 0, 2, 4, 0);
+
+        Assert.Equal("(0,2) (1,2) (2,2) (3,1) (4,0)", Cells(route.Route));
+    }
+
+    [Fact]
     public void WalledOffGoalFails()
     {
         AStarRoute route = Search(CreateWorld(5, 5, (3, 3), (3, 4), (4, 3)), 0, 0, 4, 4);
@@ -95,5 +103,21 @@ public class RouteTests
 
         Assert.Equal(AStarRoute.SearchStatus.None, route.Status);
         Assert.Null(route.Route);
+    }
+
+    [Fact]
+    public void NewEndRestartsTheSearch()
+    {
+        AStarRoute route = Search(CreateWorld(3, 3), 0, 0, 2, 2);
+        Assert.Equal(AStarRoute.SearchStatus.Completed, route.Status);
+
+        Assert.True(route.SetEndPos(0, 2));
+        Assert.Equal(AStarRoute.SearchStatus.None, route.Status);
+        for (int i = 0; i < 100 && route.Status <= AStarRoute.SearchStatus.Progress; ++i)
+        {
+            Assert.True(route.SearchStep());
+        }
+
+        Assert.Equal("(0,0) (0,1) (0,2)", Cells(route.Route));
     }
 }

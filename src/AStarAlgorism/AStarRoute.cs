@@ -99,8 +99,11 @@ namespace AStarAlgorism
 		/// <returns>true:設置成功 false:生成失敗</returns>
 		public bool SetEndPos(int x, int y)
 		{
-			// Unlike SetStartPos this does not call Clear, so an end set mid-search is used by the
-			// following steps without restarting.
+			// Like SetStartPos, a new end invalidates any search in progress or finished.
+			if (Status != SearchStatus.None)
+			{
+				Clear();
+			}
 			if (!World.IsContent(x, y))
 			{
 				return false;
@@ -302,7 +305,7 @@ namespace AStarAlgorism
 				}
 
 				// Ties keep the earliest node in NodeList because the comparison is strict.
-				float hScore = process.Cost + targetNode.Pos.Distance(process.Pos);
+				float hScore = process.Cost;
 				if (minFScore > hScore)
 				{
 					frontNode = process;

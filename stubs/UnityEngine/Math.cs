@@ -132,6 +132,14 @@ namespace UnityEngine
         {
             return (float)Math.Tan(f);
         }
+
+        /// <summary>
+        /// The largest whole number not above f, so -0.5 gives -1.
+        /// </summary>
+        public static int FloorToInt(float f)
+        {
+            return (int)Math.Floor(f);
+        }
     }
 
     public struct Color
