@@ -26,11 +26,16 @@ public class RouteTests
         AStarRoute route = new AStarRoute(world);
         Assert.True(route.SetStartPos(startX, startY));
         Assert.True(route.SetEndPos(endX, endY));
+        RunToEnd(route);
+        return route;
+    }
+
+    private static void RunToEnd(AStarRoute route)
+    {
         for (int i = 0; i < 1000 && route.Status <= AStarRoute.SearchStatus.Progress; ++i)
         {
             Assert.True(route.SearchStep());
         }
-        return route;
     }
 
     private static string Cells(Node[] route)
@@ -113,10 +118,7 @@ public class RouteTests
 
         Assert.True(route.SetEndPos(0, 2));
         Assert.Equal(AStarRoute.SearchStatus.None, route.Status);
-        for (int i = 0; i < 100 && route.Status <= AStarRoute.SearchStatus.Progress; ++i)
-        {
-            Assert.True(route.SearchStep());
-        }
+        RunToEnd(route);
 
         Assert.Equal("(0,0) (0,1) (0,2)", Cells(route.Route));
     }
