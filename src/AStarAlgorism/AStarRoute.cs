@@ -305,11 +305,11 @@ namespace AStarAlgorism
 				}
 
 				// Ties keep the earliest node in NodeList because the comparison is strict.
-				float hScore = process.Cost;
-				if (minFScore > hScore)
+				float fScore = process.Cost;
+				if (minFScore > fScore)
 				{
 					frontNode = process;
-					minFScore = hScore;
+					minFScore = fScore;
 				}
 			}
 
