@@ -71,7 +71,7 @@ public class SceneManager : MonoBehaviour
         obstaclePos.x = manager.transform.position.x + width * 0.5f;
         obstaclePos.y = this.transform.position.y;
         obstaclePos.z = manager.transform.position.z + height * 0.5f;
-        var g = Instantiate(ObstaclePrefab, obstaclePos, this.transform.rotation);
+        Instantiate(ObstaclePrefab, obstaclePos, this.transform.rotation);
     }
 
     public void CreateAgent()
@@ -80,13 +80,13 @@ public class SceneManager : MonoBehaviour
         var manager = AStartManager.Instance;
         var width = manager.LengthX * manager.MeshLength;
         var height = manager.LengthY * manager.MeshLength;
-        Vector3 obstaclePos;
-        obstaclePos.x = manager.transform.position.x + width * 0.5f;
-        obstaclePos.y = this.transform.position.y;
-        obstaclePos.z = manager.transform.position.z + height * 0.5f;
-        var tmpAgent = Instantiate(AgentPrefab, obstaclePos, this.transform.rotation);
-        var goal = Instantiate(GoalPrefab, obstaclePos, this.transform.rotation);
-        var script = tmpAgent.GetComponent<AStartAgent>();
+        Vector3 agentPos;
+        agentPos.x = manager.transform.position.x + width * 0.5f;
+        agentPos.y = this.transform.position.y;
+        agentPos.z = manager.transform.position.z + height * 0.5f;
+        var agent = Instantiate(AgentPrefab, agentPos, this.transform.rotation);
+        var goal = Instantiate(GoalPrefab, agentPos, this.transform.rotation);
+        var script = agent.GetComponent<AStartAgent>();
         // Pairs the agent with its goal; FloorScript reads EndObject to colour goal cells.
         script.EndObject = goal;
     }
