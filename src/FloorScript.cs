@@ -108,7 +108,7 @@ public class FloorScript : MonoBehaviour
         IsWall = false;
         // Runs on any exit, so with two overlapping obstacles the cell is cleared when either one
         // leaves.
-        Node.AdditionalCost = (float)(0);
+        Node.AdditionalCost = 0.0f;
     }
 
 }
