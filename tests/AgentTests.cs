@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 and 7: agents search their routes over frames and walk them.
+/// Agents search their routes over frames and walk them.
 /// </summary>
 public class AgentTests
 {

@@ -4,7 +4,7 @@ using AStarAlgorism;
 using Xunit;
 
 /// <summary>
-/// Job 1: AStarRoute over an AStartWorld built as AStartManager.CreateWorld builds it.
+/// The route library: AStarRoute over an AStartWorld built as AStartManager.CreateWorld builds it.
 /// </summary>
 public class RouteTests
 {

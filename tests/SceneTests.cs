@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The scene jobs of ../shared/JOBS.md, typed into the start as a user would.
+/// The scene's jobs, typed into the start as a user would.
 /// </summary>
 public class SceneTests
 {
